@@ -20,6 +20,11 @@ public class ADManager : MonoBehaviour
     readonly string placementIdVideo = "video";
     readonly string placementIdRewardedVideo = "rewardedVideo";
 
+    void Start()
+    {
+        Advertisement.Initialize(gameId);
+    }
+
     public void ShowVideo()
     {
         timeNow = DataBus.Instance.GetTime();

@@ -173,6 +173,8 @@ public class Ctrl : MonoBehaviour
         {
             // Level advances only after a pass; after a loss the same level is replayed.
             DataBus.Instance.Level += 1;
+            foreach (ThemeItemLockBtn themeLock in uI.themeGroup.GetComponentsInChildren<ThemeItemLockBtn>(true))
+                themeLock.CheckReachLevel(DataBus.Instance.Level);
         }
         DataBus.Instance.ApproveLevelDifficult();
 

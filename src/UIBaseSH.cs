@@ -7,8 +7,8 @@ using DG.Tweening;
 public class UIBaseSH : MonoBehaviour {
 
     // Adjust these two locations to set the location of UIPage.
-    protected Vector3 primaryLocation;
-    protected Vector3 hideLocation;
+    public Vector3 primaryLocation;
+    public Vector3 hideLocation;
 
     virtual public void Show()
     {
