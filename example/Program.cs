@@ -215,9 +215,12 @@ public static class GameScene
             .Select(p => p.gameObject.name).Concat(c.firstStartUI.activeSelf ? new[] { "tutorial" } : new string[0]);
         var obstacles = Pool.Instance.objects.Where(o => o.activeSelf)
             .Select(o => (o.tag == "obstacleWhite" ? "white@" : "black@") + o.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture));
+        var locks = items.SelectMany(i => i.GetComponentsInChildren<ThemeItemLockBtn>(true))
+            .Select(l => !l.gameObject.activeSelf ? "open" : l.isADBtn ? l.txt.text : "locked");
         return $"starting={d.starting} gaming={d.gaming} ending={d.ending} score={d.Score} best={d.BestScore} level={d.Level} "
             + $"toCome={d.obsRestCount} jumpSpeed={d.JumpSpeed:0.00} white={c.whiteJump.transform.position.y:0.00} "
-            + $"black={c.blackJump.transform.position.y:0.00} panels=[{string.Join(",", shown)}] obstacles=[{string.Join(" ", obstacles)}]";
+            + $"black={c.blackJump.transform.position.y:0.00} panels=[{string.Join(",", shown)}] obstacles=[{string.Join(" ", obstacles)}] "
+            + $"bottom={c.CMR.bottomBg.sharedMaterial.color} locks=[{string.Join(",", locks)}]";
     }
 }
 
