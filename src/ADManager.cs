@@ -34,12 +34,12 @@ public class ADManager : MonoBehaviour
         if (timeNow - DataBus.Instance.LastADPlayTime < 90 * 1000)
             return;
 
-        // Flags must be saved before StopGameStatus clears them, or RestoreGameStatus would put
-        // back all false.
-        RecordGameStatus();
-        StopGameStatus();
+        // Flags are frozen only while an ad shows, and must be saved before StopGameStatus clears
+        // them, or RestoreGameStatus would put back all false.
         if (Advertisement.isInitialized && Advertisement.IsReady(placementIdVideo))
         {
+            RecordGameStatus();
+            StopGameStatus();
             var options = new ShowOptions { resultCallback = VideoCallback };
             Advertisement.Show(placementIdVideo, options);
         }
@@ -48,11 +48,11 @@ public class ADManager : MonoBehaviour
     public void ShowRewardedVideo(CallbackFunction cbf)
     {
         CBF = cbf;
-        RecordGameStatus();
-        StopGameStatus();
 
         if (Advertisement.isInitialized && Advertisement.IsReady(placementIdRewardedVideo))
         {
+            RecordGameStatus();
+            StopGameStatus();
             var options = new ShowOptions { resultCallback = RewardedVideoCallback };
             Advertisement.Show(placementIdRewardedVideo, options);
         }

@@ -193,6 +193,11 @@ public class GameTests
         Do("press start");
         Hit(ObstacleManager.Instance.obstacleWhite, 0.6f);
         Assert.DoesNotContain("ad:", Do("wait 0.1", "press restart"));
+
+        // Before the ads initialize no ad shows and the flags stay.
+        GameScene.Load();
+        C.ADM.ShowVideo();
+        Assert.True(Data.starting);
     }
 
     [Fact]
@@ -215,6 +220,11 @@ public class GameTests
         PlayLevel();
         Do("press next");
         Assert.Equal(2, Data.Level);
+
+        GameScene.Load();
+        Data.ending = true;
+        C.NextAndExtraLife();
+        Assert.True(Data.ending);
     }
 
     [Fact]
